@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace WoTTweakerPlus
+{
+    /// <summary>
+    /// Handles ground, sand, snow and water hit effects under particles/Shells_Eff. The lists are
+    /// filled only when GetState runs.
+    /// </summary>
+    internal static class Explosions
+    {
+        static readonly List<ZipEntry> ZipEntries = new List<ZipEntry>();
+        static readonly ZipFile zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+        static readonly List<string> Files = new List<string>();
+        static readonly List<string> Prefixes = new List<string>
+        {
+            "groundhit",
+            "sandhit",
+            "snowhit",
+            "waterhit"
+        };
+
+        static void GetFiles()
+        {
+            // The folder test is case-sensitive, but the name is lowered before the Contains test.
+            // So "GroundHit" and "groundhit" both match the lowercase prefixes, and a match may
+            // sit anywhere in the name, not only at its start.
+            var zipFileEntries = from ZipEntry file in zipFile
+                                 where file.Name.StartsWith("particles/Shells_Eff") &&
+                                        Prefixes.Any(file.Name.ToLower().Contains)
+                                 select file;
+
+            // Get only the files and build the paths
+            foreach (ZipEntry zipFileEntry in zipFileEntries)
+            {
+                // Appended on every GetState call and never cleared.
+                ZipEntries.Add(zipFileEntry);
+                Files.Add(Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\" + zipFileEntry.Name.Replace("/", @"\"));
+            }
+        }
+
+        public static bool SetState(bool enable)
+        {
+            var worker = new BackgroundWorker();
+            worker.DoWork += worker_Toggle;
+            worker.RunWorkerCompleted += worker_ToggleCompleted;
+            Ui.InProgress = true;
+            worker.RunWorkerAsync(enable);
+            return true;
+        }
+        public static void GetState()
+        {
+            var worker = new BackgroundWorker();
+            worker.DoWork += worker_GetState;
+            worker.RunWorkerCompleted += worker_GetStateCompleted;
+            worker.RunWorkerAsync();
+        }
+
+        //==========================================
+        // Toogle Thread
+        //==========================================
+
+        static void worker_Toggle(object sender, DoWorkEventArgs e)
+        {
+            var disable = (bool)e.Argument;
+            e.Result = true;
+
+            if (disable) // disable mod if args is true
+            {
+                foreach (string file in Files)
+                {
+                    string dir = Path.GetDirectoryName(file);
+                    if (File.Exists(file))
+                        File.Delete(file);
+                    // Only the file's own folder is removed. Parent folders are left alone, apart
+                    // from the particles check below.
+                    if (dir != null && Directory.GetFileSystemEntries(dir).Length == 0)
+                        Directory.Delete(dir);
+                }
+            }
+            else
+            {
+                foreach (ZipEntry zipFileEntry in ZipEntries)
+                {
+                    // Build the path
+                    var file = Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\" + zipFileEntry.Name.Replace("/", @"\");
+
+                    Utils.ExtractZipFile(zipFile, zipFileEntry, file);
+                    XmlDocument xml = Utils.DecodeToXML(file);
+                    var excludeList = xml.DocumentElement.SelectNodes("//Actions");
+                    foreach (XmlNode node in excludeList)
+                    {
+                        // RemoveAll clears each Actions element of its children and attributes,
+                        // leaving an empty Actions element in place.
+                        node.RemoveAll();
+                    }
+
+                    using (var outfile = new StreamWriter(file))
+                    {
+                        // Every comma becomes a dot, including any outside numbers.
+                        outfile.Write(Utils.FormatXml(xml.OuterXml).Replace(',', '.'));
+                    }
+                }
+                // Leaves Result true and skips the cleanup below.
+                return;
+            }
+            // Cleanup the empty dir
+            string fireDir = Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\particles";
+            // particles is removed only when nothing is left in it, including any other effect's
+            // files.
+            if (Directory.GetFileSystemEntries(fireDir).Length == 0)
+                Directory.Delete(fireDir);
+            e.Result = false;
+        }
+
+        static void worker_ToggleCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            Ui.InProgress = false;
+            Ui.TryEnable();
+            Ui.CreateFader("Explosions", Ui.MWindow.ChkExplosions, e.Result);
+        }
+
+        //==========================================
+        // GetState Thread
+        //==========================================
+
+        static void worker_GetState(object sender, DoWorkEventArgs e)
+        {
+            GetFiles();
+            // With no matching entries the result is true, which leaves the checkbox unchecked.
+            if (Files.Any(file => !File.Exists(file)))
+            {
+                e.Result = false;
+                return;
+            }
+            
+            e.Result = true;
+        }
+
+        static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // Checked means at least one override file is missing.
+            Ui.MWindow.ChkExplosions.IsChecked = !(bool)e.Result;
+            Ui.ControlStates.Explosions = true;
+            Ui.TryEnable();
+        }
+    }
+}
