@@ -177,7 +177,7 @@ namespace WoTTweakerPlus
 		/// </summary>
 		/// <param name="sender">The object where the event handler is attached</param>
 		/// <param name="e">The event data</param>
-		private void FolderControlLoaded(object sender, EventArgs e)
+		private void FolderControlLoaded(object sender, RoutedEventArgs e)
 		{
 			var folderEntry = sender as FolderEntry;
 			
