@@ -48,6 +48,11 @@ namespace WoTTweakerPlus
             }
         }
 
+        static ProgressBar TextureProgressBar()
+        {
+            return Ui.MWindow.ExpanderGrid.Children.OfType<ProgressBar>().First(bar => bar.Name == "TextureProgressBar");
+        }
+
         //==========================================
         // Process Thread
         //==========================================
@@ -87,7 +92,8 @@ namespace WoTTweakerPlus
                     Utils.DeleteEmptyTree(Path.GetDirectoryName(file), root);
                 }
 
-                worker.ReportProgress((i + 1) * 100 / entries.Count);
+                if ((i + 1) * 100 / entries.Count != i * 100 / entries.Count)
+                    worker.ReportProgress((i + 1) * 100 / entries.Count);
             }
 
             zipFiles.ForEach(zipFile => zipFile.Close());
@@ -95,14 +101,14 @@ namespace WoTTweakerPlus
 
         static void worker_ProcessProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            Ui.MWindow.ExpanderGrid.Children.OfType<ProgressBar>().First(bar => bar.Name == "TextureProgressBar").Value = e.ProgressPercentage;
+            TextureProgressBar().Value = e.ProgressPercentage;
             Ui.MWindow.TaskBarItemInfo.ProgressState = TaskbarItemProgressState.Normal;
             Ui.MWindow.TaskBarItemInfo.ProgressValue = e.ProgressPercentage / 100.0;
         }
 
         static void worker_ProcessCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Ui.MWindow.ExpanderGrid.Children.Remove(Ui.MWindow.ExpanderGrid.Children.OfType<ProgressBar>().First(bar => bar.Name == "TextureProgressBar"));
+            Ui.MWindow.ExpanderGrid.Children.Remove(TextureProgressBar());
             Ui.MWindow.BtnApplyTextures.Visibility = Visibility.Visible;
             Ui.MWindow.BtnTerminate.Visibility = Visibility.Collapsed;
             Ui.MWindow.CompressHint.Visibility = Visibility.Collapsed;
