@@ -20,10 +20,10 @@ namespace WoTTweakerPlus
         static readonly List<ZipEntry> ZipEntries = new List<ZipEntry>();
 
         /// <summary>
-        /// Opened when the type initializes, so a missing particles.pkg makes the first use of this
-        /// class throw a TypeInitializationException.
+        /// Opened by each GetState pass from the current folder, so a missing particles.pkg fails
+        /// that pass.
         /// </summary>
-        static readonly ZipFile zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+        static ZipFile zipFile;
         static readonly List<string> Prefixes = new List<string>
         {
             "particles/Tank/engine_exit_",
@@ -43,17 +43,19 @@ namespace WoTTweakerPlus
 
         static void GetFiles()
         {
+            ZipEntries.Clear();
+            Files.Clear();
+            zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+
             // StartsWith is case-sensitive here, so only entry names with this exact casing are
             // picked.
             var zipFileEntries = from ZipEntry file in zipFile
-                                 where Prefixes.Any(file.Name.StartsWith)
+                                 where file.IsFile && Prefixes.Any(file.Name.StartsWith)
                                  select file;
 
             // Get only the files and build the paths
             foreach (ZipEntry zipFileEntry in zipFileEntries)
             {
-                // Entries are appended and never cleared, so each GetState call adds its matches
-                // again.
                 ZipEntries.Add(zipFileEntry);
                 // Entry names use '/'. For example, "particles/Tank/exhaust/a.xml" becomes
                 // res_mods\<version>\particles\Tank\exhaust\a.xml.
@@ -102,7 +104,7 @@ namespace WoTTweakerPlus
                         File.Delete(file);
                     // Only the file's own folder is removed here. Emptied parent folders are left
                     // to the sweep below.
-                    if (dir != null && Directory.GetFileSystemEntries(dir).Length == 0)
+                    if (dir != null && Directory.Exists(dir) && Directory.GetFileSystemEntries(dir).Length == 0)
                         Directory.Delete(dir);
                 }
 
@@ -140,7 +142,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("Exhaust", Ui.MWindow.ChkExhaust, e.Result);
+            Ui.CreateFader("Exhaust", Ui.MWindow.ChkExhaust, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -167,7 +169,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked means at least one override file is missing.
-            Ui.MWindow.ChkExhaust.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkExhaust.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             // Marks this check finished before Ui.TryEnable runs.
             Ui.ControlStates.Exhaust = true;
             Ui.TryEnable();

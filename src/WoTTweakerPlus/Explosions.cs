@@ -15,7 +15,7 @@ namespace WoTTweakerPlus
     internal static class Explosions
     {
         static readonly List<ZipEntry> ZipEntries = new List<ZipEntry>();
-        static readonly ZipFile zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+        static ZipFile zipFile;
         static readonly List<string> Files = new List<string>();
         static readonly List<string> Prefixes = new List<string>
         {
@@ -27,6 +27,10 @@ namespace WoTTweakerPlus
 
         static void GetFiles()
         {
+            ZipEntries.Clear();
+            Files.Clear();
+            zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+
             // The folder test is case-sensitive, but the name is lowered before the Contains test.
             // So "GroundHit" and "groundhit" both match the lowercase prefixes, and a match may
             // sit anywhere in the name, not only at its start.
@@ -38,7 +42,6 @@ namespace WoTTweakerPlus
             // Get only the files and build the paths
             foreach (ZipEntry zipFileEntry in zipFileEntries)
             {
-                // Appended on every GetState call and never cleared.
                 ZipEntries.Add(zipFileEntry);
                 Files.Add(Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\" + zipFileEntry.Name.Replace("/", @"\"));
             }
@@ -79,7 +82,7 @@ namespace WoTTweakerPlus
                         File.Delete(file);
                     // Only the file's own folder is removed. Parent folders are left alone, apart
                     // from the particles check below.
-                    if (dir != null && Directory.GetFileSystemEntries(dir).Length == 0)
+                    if (dir != null && Directory.Exists(dir) && Directory.GetFileSystemEntries(dir).Length == 0)
                         Directory.Delete(dir);
                 }
             }
@@ -113,7 +116,7 @@ namespace WoTTweakerPlus
             string fireDir = Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\particles";
             // particles is removed only when nothing is left in it, including any other effect's
             // files.
-            if (Directory.GetFileSystemEntries(fireDir).Length == 0)
+            if (Directory.Exists(fireDir) && Directory.GetFileSystemEntries(fireDir).Length == 0)
                 Directory.Delete(fireDir);
             e.Result = false;
         }
@@ -122,7 +125,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("Explosions", Ui.MWindow.ChkExplosions, e.Result);
+            Ui.CreateFader("Explosions", Ui.MWindow.ChkExplosions, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -145,7 +148,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked means at least one override file is missing.
-            Ui.MWindow.ChkExplosions.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkExplosions.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             Ui.ControlStates.Explosions = true;
             Ui.TryEnable();
         }

@@ -11,11 +11,14 @@ namespace WoTTweakerPlus
     /// </summary>
     static class Intro
     {
-        static readonly ZipFile zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\gui.pkg");
+        static ZipFile zipFile;
         static readonly List<string> Files = new List<string>();
 
         static void GetFiles()
         {
+            Files.Clear();
+            zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\gui.pkg");
+
             var zipFileEntries = from ZipEntry file in zipFile
                                  where file.Name.ToLower().EndsWith("intro.usm")
                                  select file;
@@ -72,7 +75,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("Intro", Ui.MWindow.ChkIntro, e.Result);
+            Ui.CreateFader("Intro", Ui.MWindow.ChkIntro, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -88,7 +91,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked means at least one override file is missing.
-            Ui.MWindow.ChkIntro.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkIntro.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             Ui.ControlStates.Intro = true;
             Ui.TryEnable();
         }

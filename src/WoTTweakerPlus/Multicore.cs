@@ -58,7 +58,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("Multicore", Ui.MWindow.ChkMulticore, e.Result);
+            Ui.CreateFader("Multicore", Ui.MWindow.ChkMulticore, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -77,7 +77,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked unless the game is told to run on one core.
-            Ui.MWindow.ChkMulticore.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkMulticore.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             Ui.ControlStates.Multicore = true;
             Ui.TryEnable();
         }

@@ -13,7 +13,7 @@ namespace WoTTweakerPlus
     static class Objects
     {
         static readonly List<ZipEntry> ZipEntries = new List<ZipEntry>();
-        static readonly ZipFile zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+        static ZipFile zipFile;
         static readonly List<string> Files = new List<string>();
         static readonly List<string> Prefixes = new List<string>
         {
@@ -22,6 +22,10 @@ namespace WoTTweakerPlus
 
         static void GetFiles()
         {
+            ZipEntries.Clear();
+            Files.Clear();
+            zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+
             var zipFileEntries = from ZipEntry file in zipFile
                                  where file.IsFile && Prefixes.Any(file.Name.StartsWith)
                                  select file;
@@ -98,7 +102,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("Objects", Ui.MWindow.ChkObjects, e.Result);
+            Ui.CreateFader("Objects", Ui.MWindow.ChkObjects, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -120,7 +124,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked means at least one override file is missing.
-            Ui.MWindow.ChkObjects.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkObjects.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             Ui.ControlStates.Objects = true;
             Ui.TryEnable();
         }

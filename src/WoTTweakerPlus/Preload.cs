@@ -58,7 +58,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("Preload", Ui.MWindow.ChkPreload, e.Result);
+            Ui.CreateFader("Preload", Ui.MWindow.ChkPreload, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -77,7 +77,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked only when the game is told to preload them.
-            Ui.MWindow.ChkPreload.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkPreload.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             Ui.ControlStates.Preload = true;
             Ui.TryEnable();
         }

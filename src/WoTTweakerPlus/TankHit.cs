@@ -15,7 +15,7 @@ namespace WoTTweakerPlus
     static class TankHit
     {
         static readonly List<ZipEntry> ZipEntries = new List<ZipEntry>();
-        static readonly ZipFile zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+        static ZipFile zipFile;
         static readonly List<string> Files = new List<string>();
         static readonly List<string> Prefixes = new List<string>
         {
@@ -26,6 +26,10 @@ namespace WoTTweakerPlus
 
         static void GetFiles()
         {
+            ZipEntries.Clear();
+            Files.Clear();
+            zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+
             // Unlike Explosions, Contains is case-sensitive here, so a name holding "ArmorHit_"
             // does not match "armorHit_". The prefix may appear anywhere in the name.
             var zipFileEntries = from ZipEntry file in zipFile
@@ -35,8 +39,7 @@ namespace WoTTweakerPlus
             // Get only the files and build the paths
             foreach (ZipEntry zipFileEntry in zipFileEntries)
             {
-                // Appended on every GetState call and never cleared, so SetState acts on whatever
-                // GetState has collected.
+                // SetState acts on whatever the last GetState pass collected.
                 ZipEntries.Add(zipFileEntry);
                 Files.Add(Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\" + zipFileEntry.Name.Replace("/", @"\"));
             }
@@ -76,7 +79,7 @@ namespace WoTTweakerPlus
                     string dir = Path.GetDirectoryName(file);
                     if (File.Exists(file))
                         File.Delete(file);
-                    if (dir != null && Directory.GetFileSystemEntries(dir).Length == 0)
+                    if (dir != null && Directory.Exists(dir) && Directory.GetFileSystemEntries(dir).Length == 0)
                         Directory.Delete(dir);
                 }
             }
@@ -110,7 +113,7 @@ namespace WoTTweakerPlus
             string fireDir = Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\particles";
             // Deletes particles only when it is empty, so a folder still holding other effects'
             // files stays.
-            if (Directory.GetFileSystemEntries(fireDir).Length == 0)
+            if (Directory.Exists(fireDir) && Directory.GetFileSystemEntries(fireDir).Length == 0)
                 Directory.Delete(fireDir);
             e.Result = false;
         }
@@ -119,7 +122,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("TankHit", Ui.MWindow.ChkTankHit, e.Result);
+            Ui.CreateFader("TankHit", Ui.MWindow.ChkTankHit, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -142,7 +145,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked means at least one override file is missing.
-            Ui.MWindow.ChkTankHit.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkTankHit.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             Ui.ControlStates.TankHit = true;
             Ui.TryEnable();
         }

@@ -141,7 +141,8 @@ namespace WoTTweakerPlus
 
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Ui.MWindow.QualitySlider.Value = (int)e.Result;
+            if (e.Error == null)
+                Ui.MWindow.QualitySlider.Value = (int)e.Result;
             Ui.MWindow.QualitySlider_ValueChanged(Ui.MWindow.QualitySlider, null);
             Ui.ControlStates.Textures = true;
             Ui.TryEnable();

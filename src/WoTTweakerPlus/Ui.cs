@@ -68,7 +68,7 @@ namespace WoTTweakerPlus
 		/// </summary>
 		/// <param name="name">The option name; a new fader replaces the old one of the same name</param>
 		/// <param name="control">The control the fader is shown beside</param>
-		/// <param name="result">True when the option was disabled</param>
+		/// <param name="result">True when the option was disabled, null when the change failed</param>
 		public static void CreateFader(string name, Control control, object result)
 		{
 			var panel = (Panel)control.Parent;
@@ -80,7 +80,7 @@ namespace WoTTweakerPlus
 			var fader = new TextBlock
 							{
 								Name = name + "Fader",
-								Text = App.loc((bool)result ? "Disabled" : "Enabled"),
+								Text = App.loc(result == null ? "Error" : (bool)result ? "Disabled" : "Enabled"),
 								Margin = control.Margin,
 								HorizontalAlignment = HorizontalAlignment.Right,
 								VerticalAlignment = control.VerticalAlignment

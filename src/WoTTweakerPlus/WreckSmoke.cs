@@ -15,7 +15,7 @@ namespace WoTTweakerPlus
     static class WreckSmoke
     {
         static readonly List<ZipEntry> ZipEntries = new List<ZipEntry>();
-        static readonly ZipFile zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+        static ZipFile zipFile;
         static readonly List<string> Files = new List<string>();
         /// <summary>
         /// Covers both the flat particles/Tank names and the destruction subfolder. The trailing
@@ -35,6 +35,10 @@ namespace WoTTweakerPlus
 
         static void GetFiles()
         {
+            ZipEntries.Clear();
+            Files.Clear();
+            zipFile = new ZipFile(Folder.CurrentFolder + "\\res\\packages\\particles.pkg");
+
             var zipFileEntries = from ZipEntry file in zipFile
                                  where Prefixes.Any(file.Name.StartsWith)
                                  select file;
@@ -42,7 +46,6 @@ namespace WoTTweakerPlus
             // Get only the files and build the paths
             foreach (ZipEntry zipFileEntry in zipFileEntries)
             {
-                // Appended on every GetState call, and nothing clears these lists.
                 ZipEntries.Add(zipFileEntry);
                 Files.Add(Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\" + zipFileEntry.Name.Replace("/", @"\"));
             }
@@ -82,7 +85,7 @@ namespace WoTTweakerPlus
                     string dir = Path.GetDirectoryName(file);
                     if (File.Exists(file))
                         File.Delete(file);
-                    if (dir != null && Directory.GetFileSystemEntries(dir).Length == 0)
+                    if (dir != null && Directory.Exists(dir) && Directory.GetFileSystemEntries(dir).Length == 0)
                         Directory.Delete(dir);
                 }
 
@@ -130,12 +133,12 @@ namespace WoTTweakerPlus
             string fireDir = Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\particles\\Tank";
             // The inner folder must go first, because particles can only be empty once
             // particles\Tank is gone.
-            if(Directory.GetFileSystemEntries(fireDir).Length == 0)
+            if(Directory.Exists(fireDir) && Directory.GetFileSystemEntries(fireDir).Length == 0)
                 Directory.Delete(fireDir);
 
             
             fireDir = Folder.CurrentFolder + "\\res_mods\\" + App.VersionFolder() + "\\particles";
-            if(Directory.GetFileSystemEntries(fireDir).Length == 0)
+            if(Directory.Exists(fireDir) && Directory.GetFileSystemEntries(fireDir).Length == 0)
                 Directory.Delete(fireDir);
             e.Result = false;
         }
@@ -144,7 +147,7 @@ namespace WoTTweakerPlus
         {
             Ui.InProgress = false;
             Ui.TryEnable();
-            Ui.CreateFader("WreckSmoke", Ui.MWindow.ChkWreckSmoke, e.Result);
+            Ui.CreateFader("WreckSmoke", Ui.MWindow.ChkWreckSmoke, e.Error == null ? e.Result : null);
         }
 
         //==========================================
@@ -171,7 +174,7 @@ namespace WoTTweakerPlus
         static void worker_GetStateCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Checked means at least one override file is missing.
-            Ui.MWindow.ChkWreckSmoke.IsChecked = !(bool)e.Result;
+            Ui.MWindow.ChkWreckSmoke.IsChecked = e.Error == null ? !(bool)e.Result : (bool?)null;
             Ui.ControlStates.WreckSmoke = true;
             Ui.TryEnable();
         }
