@@ -613,22 +613,20 @@ namespace WoTTweakerPlus
 			button.Visibility = Visibility.Collapsed;
 
 			// create progress bar of the textures level
-			var pg1 = this.ExpanderGrid;
-			var conv1 = new BrushConverter();
 			// A new progress bar is added to ExpanderGrid on every click, and its Name is fixed.
 			// Code that looks the bar up by this name depends on it, as does the margin, which
 			// places the bar under the slider.
-			var pbr1 = new ProgressBar
+			var progressBar = new ProgressBar
 						   {
 							   Name = "TextureProgressBar",
 							   Height = 10,
 							   Margin = new Thickness(3, 57, 20, 20),
 							   SnapsToDevicePixels = true,
-							   Foreground = (Brush)conv1.ConvertFromString("#D00090FF"),
+							   Foreground = (Brush)new BrushConverter().ConvertFromString("#D00090FF"),
 							   VerticalAlignment = VerticalAlignment.Top,
 							   BorderThickness = new Thickness(1)
 						   };
-			pg1.Children.Add(pbr1);
+			this.ExpanderGrid.Children.Add(progressBar);
  
 			// Textures.Process is called only after the buttons and progress bar are in place, so
 			// the job starts with them already visible.
