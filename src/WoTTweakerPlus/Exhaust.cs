@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
-using WoTTweakerPlus;
 using System.Collections.Generic;
 
 namespace WoTTweakerPlus
